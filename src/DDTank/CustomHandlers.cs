@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using CefSharp;
 using DDTank.Classes;
 
@@ -10,11 +9,8 @@ namespace DDTank
     /// </summary>
     public class CustomRequestHandler : IRequestHandler
     {
-        private readonly Software _software;
-
         public CustomRequestHandler(Software software)
         {
-            this._software = software;
         }
 
         public bool OnBeforeBrowse(IWebBrowser chromiumWebBrowser, IRequest request)
@@ -22,7 +18,7 @@ namespace DDTank
             if (!Uri.TryCreate(request.Url, UriKind.Absolute, out Uri destino) || !Uri.TryCreate(Settings.baseUrlGame, UriKind.Absolute, out Uri jogo)
                 || destino.Host.Equals(jogo.Host, StringComparison.OrdinalIgnoreCase))
                 return false;
-            this._software.BeginInvoke(new Action(() => Process.Start(request.Url)));
+            Software.OpenUrl(request.Url);
             return true;
         }
     }

@@ -223,7 +223,15 @@ namespace DDTank
         }
         private void ZRECHARG_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(Classes.Settings.RecargaURL);
+            Software.OpenUrl(Classes.Settings.RecargaURL);
+        }
+        internal static void OpenUrl(string url)
+        {
+            // O Mono nao abre enderecos pelo shell; la o navegador do sistema e o xdg-open.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", url);
+            else
+                System.Diagnostics.Process.Start(url);
         }
         private void ZRELOAD_Click(object sender, EventArgs e)
         {
