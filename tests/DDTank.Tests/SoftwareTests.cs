@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using CefSharp;
@@ -173,7 +174,7 @@ namespace DDTank.Tests
         {
             Software software = Ui.OpenSoftware();
             var title = Ui.Field<UIForm>(software, "ZTHEME");
-            Action doubleClick = () => typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(title, new object[] { EventArgs.Empty });
+            Action doubleClick = () => typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(title, new object[] { EventArgs.Empty });
             string desktop = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 
             Ui.Answer(f => { f.Controls.OfType<TextBox>().Single().Text = "Meu Perfil"; return DialogResult.OK; });
