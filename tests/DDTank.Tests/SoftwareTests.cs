@@ -74,7 +74,7 @@ namespace DDTank.Tests
         }
 
         [Fact]
-        public void ProxyAnswersPolicyForwardsBothWaysAndHomeDropsClients()
+        public void ProxyAnswersPolicyForwardsBothWaysAndHomeDropsClientsAndLoadsGame()
         {
             Software logger = Ui.OpenSoftware();
             var road = new TcpListener(IPAddress.Loopback, 0);
@@ -102,7 +102,10 @@ namespace DDTank.Tests
                         server.GetStream().Write(Encoding.UTF8.GetBytes("pong"), 0, 4);
                         Assert.Equal("pong", Encoding.UTF8.GetString(buffer, 0, flash.GetStream().Read(buffer, 0, 16)));
 
+                        var browser = Ui.Field<ChromiumWebBrowser>(logger, "browser");
+                        browser.Load(Settings.baseUrlGame + "outra");
                         Ui.Field<UIButton>(logger, "ZHOME").PerformClick();
+                        Assert.Equal(Settings.baseUrlGame, browser.Address);
                         Assert.Equal(0, flash.GetStream().Read(buffer, 0, 16));
                         Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", port));
                     }
@@ -142,14 +145,9 @@ namespace DDTank.Tests
         }
 
         [Fact]
-        public void HomeLoadsTheGameAndRechargeOpensSystemBrowser()
+        public void RechargeOpensSystemBrowser()
         {
             Software software = Ui.OpenSoftware();
-            var browser = Ui.Field<ChromiumWebBrowser>(software, "browser");
-            browser.Load(Settings.baseUrlGame + "outra");
-            Ui.Field<UIButton>(software, "ZHOME").PerformClick();
-            Assert.Equal(Settings.baseUrlGame, browser.Address);
-
             File.Delete(Ui.Opened);
             Ui.Field<UIButton>(software, "ZRECHARG").PerformClick();
             Assert.True(Ui.WaitFor(() => File.Exists(Ui.Opened)));
