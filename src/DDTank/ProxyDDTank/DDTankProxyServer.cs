@@ -56,6 +56,7 @@ namespace DDTank.ProxyDDTank
                     try
                     {
                         RoadConnector client = new RoadConnector(AcceptTcpClient(), _ip, _port);
+                        _clients.RemoveAll(c => c.Disconnected);
                         _clients.Add(client);
                         client.StartProxy();
                     }

@@ -20,6 +20,8 @@ namespace DDTank.ProxyDDTank
 
         private bool _forceDisconnect;
 
+        public bool Disconnected => _forceDisconnect;
+
         public RoadConnector(TcpClient flashClient, string ipRoad, int portRoad)
         {
             _flashClient = flashClient;
@@ -89,6 +91,7 @@ namespace DDTank.ProxyDDTank
                                 }
                                 catch (Exception ex)
                                 {
+                                    _roadServer?.Close();
                                     retry++;
                                     if (retry > 5)
                                     {
@@ -122,6 +125,7 @@ namespace DDTank.ProxyDDTank
             }
             catch (Exception ex)
             {
+                FlashDisconnect();
                 Console.WriteLine(string.Format("Flash Read Error:: {0}", ex));
             }
         }
@@ -195,11 +199,8 @@ namespace DDTank.ProxyDDTank
         {
             _forceDisconnect = true;
 
-            if (_flashClient.Connected)
-                _flashClient.Close();
-
-            if (_roadServer is {Connected: true})
-                _roadServer.Close();
+            _flashClient.Close();
+            _roadServer?.Close();
         }
     }
 }
