@@ -34,10 +34,12 @@ namespace DDTank
         public bool showDialog;
         private Size _sizeFlash;
         private DDTankProxyServer _proxyServer;
+        private string _profile;
         public string Quality { get => this._quality; private set => this._quality = value; }
         public Software(string profile)
         {
             this.InitializeComponent();
+            this._profile = profile;
             if (!string.IsNullOrEmpty(profile))
             {
                 Classes.Settings.CachePath += "\\" + profile;
@@ -253,15 +255,16 @@ namespace DDTank
                     Cef.Shutdown();
                     Directory.Delete(Classes.Settings.CachePath, true);
                     Directory.Delete(Classes.Settings.CacheFlashPath, true);
-                    System.Diagnostics.Process.Start(Application.ExecutablePath);
-                    System.Threading.Thread.Sleep(2000);
-                    Environment.Exit(0);
                 }
                 catch (Exception ex)
                 {
                     Software.WriteLog(ex.ToString(), "ClearCache");
                     MessageBox.Show("Houve um erro ao limpar o cache.", "Heroes Tank 5.5", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
+                // O navegador ja foi desligado: mesmo com erro, so volta a funcionar iniciando o launcher de novo.
+                System.Diagnostics.Process.Start(Application.ExecutablePath, this._profile);
+                System.Threading.Thread.Sleep(2000);
+                Environment.Exit(0);
             }
             this.showDialog = false;
         }
@@ -320,12 +323,14 @@ namespace DDTank
                 }
                 catch (Exception)
                 {
+                    MessageBox.Show("Houve um erro ao criar o atalho.", "Heroes Tank 5.5", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
         }
         private void ZREDUCE_CLICK(object sender, EventArgs e)
         {
-            this.ChangeSizes(-20);
+            if (this._sizeFlash.Width > 20)
+                this.ChangeSizes(-20);
         }
         private void ZINCREASE_CLICK(object sender, EventArgs e)
         {
@@ -404,6 +409,7 @@ namespace DDTank
             inputBox.CancelButton = cancelButton;
             var result = inputBox.ShowDialog();
             input = textBox.Text;
+            inputBox.Dispose();
             return result;
         }
         protected override void Dispose(bool disposing)

@@ -34,18 +34,26 @@ namespace DDTank.Tests
         [Fact]
         public void ClearCacheDeletesCachesAndStartsAgain()
         {
-            using (var launcher = new LauncherProcess("url=http://127.0.0.1:9/jogo\n"))
-            {
-                string window = launcher.WaitWindow(true);
-                string cache = Path.Combine(launcher.Data, "CEF", "marca"), flash = Path.Combine(launcher.Home, ".config", "Macromedia", "Flash Player", "marca");
-                File.WriteAllText(cache, "");
-                File.WriteAllText(flash, "");
-                launcher.Click(window, 901, 21);
-                launcher.Confirm();
-                Assert.True(launcher.Process.WaitForExit(15000));
-                Assert.False(File.Exists(cache) || File.Exists(flash));
-                Assert.True(Ui.WaitFor(() => launcher.Log("Config").Split('\n').Length > 2));
-            }
+            // Com erro (a pasta do Flash sumiu), o launcher avisa e inicia de novo do mesmo jeito.
+            foreach (bool error in new[] { false, true })
+                using (var launcher = new LauncherProcess("url=http://127.0.0.1:9/jogo\n"))
+                {
+                    string window = launcher.WaitWindow(true);
+                    string cache = Path.Combine(launcher.Data, "CEF", "marca"), flash = Path.Combine(launcher.Home, ".config", "Macromedia", "Flash Player", "marca");
+                    File.WriteAllText(cache, "");
+                    if (error)
+                        Directory.Delete(Path.GetDirectoryName(flash), true);
+                    else
+                        File.WriteAllText(flash, "");
+                    launcher.Click(window, 901, 21);
+                    launcher.Confirm();
+                    if (error)
+                        launcher.Confirm();
+                    Assert.True(launcher.Process.WaitForExit(15000));
+                    Assert.False(File.Exists(cache) || File.Exists(flash));
+                    Assert.Equal(error, launcher.Log("ClearCache").Contains("DirectoryNotFoundException"));
+                    Assert.True(Ui.WaitFor(() => launcher.Log("Config").Split('\n').Length > 2));
+                }
         }
     }
 
