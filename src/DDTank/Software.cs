@@ -73,7 +73,6 @@ namespace DDTank
         {
             try
             {
-                FileInfo fileInfo_ = new FileInfo(Application.StartupPath + "/logconfig.xml");
                 if (System.IO.File.Exists(Classes.Settings.QualityPath) && int.TryParse(System.IO.File.ReadAllText(Classes.Settings.QualityPath).Trim(), out int quality))
                 {
                     this.ZCOMBOBOX.SelectedIndex = quality;
@@ -163,47 +162,47 @@ namespace DDTank
             this._proxyServer = new DDTankProxyServer(IPAddress.Loopback, ip, port);
             this._proxyServer.StartListeningClients();
 
-            var localEndPoint = ((IPEndPoint)_proxyServer.Server.LocalEndPoint).Port;
-            Console.WriteLine(string.Format("Road Proxy 127.0.0.1:{0}->{1}:{2}", localEndPoint, ip, port));
-            return localEndPoint;
+            var localPort = ((IPEndPoint)_proxyServer.Server.LocalEndPoint).Port;
+            Console.WriteLine(string.Format("Road Proxy 127.0.0.1:{0}->{1}:{2}", localPort, ip, port));
+            return localPort;
         }
         public void SuccessLogin()
         {
-            string serverObject = JsonConvert.SerializeObject(this.GetLoggerInfo());
-            string script = $"SendLoggerData('{serverObject}')";
+            string loggerData = JsonConvert.SerializeObject(this.GetLoggerInfo());
+            string script = $"SendLoggerData('{loggerData}')";
             this.browser.ExecuteScriptAsync(script);
         }
         private LoggerInfo GetLoggerInfo()
         {
-            LoggerInfo loginInfo = new LoggerInfo
+            LoggerInfo loggerInfo = new LoggerInfo
             {
                 Arch = Environment.Is64BitProcess ? "64" : "32",
                 Processors = Environment.ProcessorCount,
             };
             System.Drawing.Rectangle bounds = Screen.PrimaryScreen.Bounds;
-            loginInfo.Resolution = $"{bounds.Width}x{bounds.Height}";
-            loginInfo.Version = Application.ProductVersion;
-            loginInfo.OsName = Environment.OSVersion.ToString();
-            loginInfo.MacAddress = this.GetMacAddress();
-            return loginInfo;
+            loggerInfo.Resolution = $"{bounds.Width}x{bounds.Height}";
+            loggerInfo.Version = Application.ProductVersion;
+            loggerInfo.OsName = Environment.OSVersion.ToString();
+            loggerInfo.MacAddress = this.GetMacAddress();
+            return loggerInfo;
         }
         private string GetMacAddress()
         {
-            string macAddresses = string.Empty;
+            string fastestMacAddress = string.Empty;
 
-            long highest_speed = -1;
+            long highestSpeed = -1;
 
             NetworkInterface[] nics = NetworkInterface.GetAllNetworkInterfaces();
             foreach (NetworkInterface adapter in nics)
             {
                 string macAddress = adapter.GetPhysicalAddress().ToString();
-                if (adapter.Speed > highest_speed && !string.IsNullOrEmpty(macAddress) && macAddress.Length >= 12)
+                if (adapter.Speed > highestSpeed && !string.IsNullOrEmpty(macAddress) && macAddress.Length >= 12)
                 {
-                    highest_speed = adapter.Speed;
-                    macAddresses = macAddress;
+                    highestSpeed = adapter.Speed;
+                    fastestMacAddress = macAddress;
                 }
             }
-            return macAddresses;
+            return fastestMacAddress;
         }
         public bool IsDebugPackage()
         {
@@ -414,8 +413,7 @@ namespace DDTank
         }
         protected override void Dispose(bool disposing)
         {
-            bool flag = disposing && this.components != null;
-            if (flag)
+            if (disposing && this.components != null)
             {
                 this.components.Dispose();
             }
@@ -597,8 +595,7 @@ namespace DDTank
             }
             protected override void WndProc(ref Message m)
             {
-                bool flag = System.IO.File.Exists(Classes.Settings.DirAppData + "\\debug.txt") || this.parent.showDialog || m.WParam.ToInt32() == 1 || m.Msg == WM_NCACTIVATE || m.Msg == WM_ACTIVATEAPP;
-                if (flag)
+                if (System.IO.File.Exists(Classes.Settings.DirAppData + "\\debug.txt") || this.parent.showDialog || m.WParam.ToInt32() == 1 || m.Msg == WM_NCACTIVATE || m.Msg == WM_ACTIVATEAPP)
                 {
                     base.WndProc(ref m);
                     return;

@@ -79,10 +79,10 @@ namespace DDTank
                     Process.Start(Settings.DownloadPath);
                     Thread.Sleep(2000);
                 }
-                catch (Exception exception_)
+                catch (Exception ex)
                 {
-                    Software.WriteLog(exception_.ToString(), "InstallUpdate");
-                    MessageBox.Show("Sem atualizações novas, versão 2.0 atualizada!" + Environment.NewLine + "Erro: " + exception_.Message, "Heroes Tank 5.5", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    Software.WriteLog(ex.ToString(), "InstallUpdate");
+                    MessageBox.Show("Sem atualizações novas, versão 2.0 atualizada!" + Environment.NewLine + "Erro: " + ex.Message, "Heroes Tank 5.5", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
 
                 CanClose = true;
