@@ -353,8 +353,8 @@ namespace DDTank
             this.MaximumSize = maximumSize;
             if (increment > 0)
             {
-                ClientSize = new Size { Width = maximumSize.Width, Height = maximumSize.Height };
-                Size = new Size { Width = maximumSize.Width, Height = maximumSize.Height };
+                ClientSize = maximumSize;
+                Size = maximumSize;
             }
             var themeSize = this.ZTHEME.Size;
             themeSize.Width = maximumSize.Width;
